@@ -35,9 +35,11 @@ var entities = NewObject();
 kernel.DataAspect.GetRelationAccessor("torneTec_EIF_TSystemEntities").Add(owner, entities);
 kernel.DataAspect.GetRelationAccessor("torneTec_EIF_TSystem").Add(entities, first);
 kernel.DataAspect.GetRelationAccessor("torneTec_EIF_TSystem").Add(entities, second);
+kernel.DataAspect.GetRelationAccessor("torneTec_EIF_TSystemInverse").Add(first, entities);
+kernel.DataAspect.GetRelationAccessor("torneTec_EIF_TSystemEntitiesInverse").Add(entities, owner);
 string Names(IRelationAccessor rel) => string.Join(", ", rel.Children(owner).Select(s => kernel.DataAspect.GetDataAccessor<string>("Name").GetValue(s)));
 Console.WriteLine($"torneTec_EIF_TSystem lists: {Names(relation)}");
-Console.WriteLine($"torneTec_EIF_TSystemInverse lists: {Names(inverseRelation)}");
+Console.WriteLine($"torneTec_EIF_TSystemInverse leads from Controller back to its owner: {inverseRelation.Children(first).Single() == owner}");
 
 var baseSystemName = tsystem.BaseSystemName(null);
 Console.WriteLine($"BaseSystemName: {baseSystemName.GetValue(first)}; write accepted: {baseSystemName.SetValue(first, "x86").Succeeded}; now: {baseSystemName.GetValue(first)}");

@@ -145,7 +145,7 @@ namespace torneTec.EIF.Datamanager.TSystem.Tests
         }
 
         [Fact]
-        public void BothRelationsListTheSystemsOfAnOwner()
+        public void RelationListsTheSystemsOfAnOwnerAndInverseRelationTheOwnerOfASystem()
         {
             var owner = this.NewObject();
             var entities = this.NewObject();
@@ -154,9 +154,11 @@ namespace torneTec.EIF.Datamanager.TSystem.Tests
             this.KernelRelation("torneTec_EIF_TSystemEntities").Add(owner, entities);
             this.KernelRelation("torneTec_EIF_TSystem").Add(entities, first);
             this.KernelRelation("torneTec_EIF_TSystem").Add(entities, second);
+            this.KernelRelation("torneTec_EIF_TSystemInverse").Add(first, entities);
+            this.KernelRelation("torneTec_EIF_TSystemEntitiesInverse").Add(entities, owner);
 
             Assert.Equal(new[] { first, second }, Relations.TSystemRelation(this.initInfo, null).Children(owner));
-            Assert.Equal(new[] { first, second }, Relations.TSystemInverseRelation(this.initInfo, null).Children(owner));
+            Assert.Equal(new[] { owner }, Relations.TSystemInverseRelation(this.initInfo, null).Children(first));
         }
     }
 }

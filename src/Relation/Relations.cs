@@ -33,19 +33,17 @@ namespace torneTec.EIF.Datamanager.TSystem.Relation
         }
 
         /// <summary>
-        /// Builds the same redirect as the forward provider, with the same container and the same
-        /// two kernel relations; only the registered name differs.
+        /// Builds the redirect the other way: from a target system through the kernel's inverse
+        /// relations back to the owner of its entities.
         /// </summary>
         [RelationAccessorProvider("torneTec_EIF_TSystemInverse")]
         public static IRelationAccessor TSystemInverseRelation(IInitializationInfo initInfo, IList args)
         {
-            // The container name is the forward relation name here as well, so both providers hand
-            // the redirect an identically built handle.
-            Container cont = new Container("torneTec_EIF_TSystem", "Handle handling tsystem entities");
+            Container cont = new Container("torneTec_EIF_TSystemInverse", "Handle handling tsystem entities");
             cont.Add(typeof(Access), initInfo.Access); // Data access used by data management
             cont.Add("DataKernel", typeof(Access), initInfo.BaseAccess); // Data access used by data kernel
             // Get the relationships
-            IRelationAccessor res = initInfo.Access.DataAspect.GetRelationAccessor("torneTec_EIF_Redirect", cont, initInfo.BaseAccess.DataAspect.GetRelationAccessor("torneTec_EIF_TSystemEntities"), initInfo.BaseAccess.DataAspect.GetRelationAccessor("torneTec_EIF_TSystem"));
+            IRelationAccessor res = initInfo.Access.DataAspect.GetRelationAccessor("torneTec_EIF_Redirect", cont, initInfo.BaseAccess.DataAspect.GetRelationAccessor("torneTec_EIF_TSystemInverse"), initInfo.BaseAccess.DataAspect.GetRelationAccessor("torneTec_EIF_TSystemEntitiesInverse"));
             return res;
         }
     }
