@@ -86,7 +86,7 @@ namespace torneTec.EIF.Datamanager.TSystem.Generator
         /// </summary>
         static TSystemGenerator()
         {
-             ParemeterSets = new Type[1][]
+             ParameterSets = new Type[1][]
                             {
                                  new Type[]
                                 {
@@ -121,7 +121,7 @@ namespace torneTec.EIF.Datamanager.TSystem.Generator
 
              // Any result other than 0, for example from an empty or null-free but mistyped list,
              // leaves the defaults in place.
-             int argPos = ArgumentParser.CheckArgumentSchema(args, ParemeterSets);
+             int argPos = ArgumentParser.CheckArgumentSchema(args, ParameterSets);
              if (argPos == 0)
              {
                   name = (System.String)args[0]; 
@@ -245,7 +245,7 @@ namespace torneTec.EIF.Datamanager.TSystem.Generator
         /// <summary>
         /// Describe parameter schemas for the generator argument lists
         /// </summary>
-        private static Type[][] ParemeterSets;
+        private static Type[][] ParameterSets;
 
         #endregion
 
