@@ -49,8 +49,7 @@ namespace torneTec.EIF.Datamanager.TSystem.Entities
         public IDataAccessor<uint> CPUCrystalFrequency(IList args)
         {
             // Return simple CRUD data accessor.
-            var res = new SimpleDecoratorDataAccessor<uint>(this.datCPUCrystalFrequency);
-            return res;
+            return new SimpleDecoratorDataAccessor<uint>(this.datCPUCrystalFrequency);
         }
 
         /// <summary>

@@ -43,8 +43,7 @@ namespace torneTec.EIF.Datamanager.TSystem.Relation
             cont.Add(typeof(Access), initInfo.Access); // Data access used by data management
             cont.Add("DataKernel", typeof(Access), initInfo.BaseAccess); // Data access used by data kernel
             // Get the relationships
-            IRelationAccessor res = initInfo.Access.DataAspect.GetRelationAccessor("torneTec_EIF_Redirect", cont, initInfo.BaseAccess.DataAspect.GetRelationAccessor("torneTec_EIF_TSystemInverse"), initInfo.BaseAccess.DataAspect.GetRelationAccessor("torneTec_EIF_TSystemEntitiesInverse"));
-            return res;
+            return initInfo.Access.DataAspect.GetRelationAccessor("torneTec_EIF_Redirect", cont, initInfo.BaseAccess.DataAspect.GetRelationAccessor("torneTec_EIF_TSystemInverse"), initInfo.BaseAccess.DataAspect.GetRelationAccessor("torneTec_EIF_TSystemEntitiesInverse"));
         }
     }
 }
