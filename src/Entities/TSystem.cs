@@ -24,7 +24,7 @@ namespace torneTec.EIF.Datamanager.TSystem.Entities
 
         public TSystem(IInitializationInfo initInfo)
         {
-            // Data access used my client
+            // Data access used by data kernel
             this.dataKernel = initInfo.BaseAccess;
 
             this.dataManagement = initInfo.Access;
